@@ -55,7 +55,8 @@ public class Player
             default:
                 GameObject target = Find(arg(0));
                 if (target == null) { output.WriteLine("no object " + arg(0)); break; }
-                Act(target, command, string.Join(" ", words.Skip(at + 1)));
+                var rest = System.Text.RegularExpressions.Regex.Match(line, @"^(mouse )?\S+\s+\S+ ?(.*)$").Groups[2].Value;
+                Act(target, command, rest);
                 break;
         }
         PlayerLoop.Frames(frames);

@@ -110,8 +110,9 @@ public static class Scenes
         menu.BottonContaner = buttons;
         menu.StartBton = new[] { MenuButton("Lessons", buttons, "name_p1"), MenuButton("Lessons2", buttons, "name_p2") };
         menu.EBStartBton = new[] { MenuButton("EBook", buttons, "name_p3") };
-        foreach (var scene in new[] { "Draw", "Text", "Intro" })
-            MenuButton(scene, buttons, "name_p" + (scene == "Draw" ? 4 : scene == "Text" ? 5 : 6)).onClick.AddListener(() => menu.load_Scene_byName(scene));
+        MenuButton("Draw", buttons, "name_p4").onClick.AddListener(() => menu.load_Scene_byName("Draw"));
+        MenuButton("TextTool", buttons, "name_p5").onClick.AddListener(() => menu.load_Scene_byName("Text"));
+        MenuButton("Intro", buttons, "name_p6").onClick.AddListener(() => menu.load_Scene_byName("Intro"));
         Btn("Quit", buttons, "Quit", menu.CloseApp);
         menu.LoadingSign = Raw("LoadingSign", canvas);
     }

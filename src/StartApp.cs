@@ -97,11 +97,16 @@ public class StartApp : MonoBehaviour
 
 
 
-    // Use this for initialization
-    void Start()
+    // Awake comes before every Start, so LessonHanderl, started first, finds the folder here.
+    void Awake()
     {
         // The folder index comes from the main menu, for example "1" gives "AppData/xml1".
         XmlFolder = "AppData/xml" + iStaticVars.CurrentXmlFolderID;
+    }
+
+    // Use this for initialization
+    void Start()
+    {
         raedUintXML();
     }
 

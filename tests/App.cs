@@ -12,9 +12,27 @@ public class App
 {
     public readonly Player Player;
 
+    static readonly string shipped = Resources.root;
+    static string nextRoot;
+
+    /// <summary>A copy of the shipped data that the next App reads, for a test to change.</summary>
+    public static string CopyResources()
+    {
+        nextRoot = Path.Combine(Path.GetTempPath(), "app-resources-" + Guid.NewGuid().ToString("N"));
+        foreach (var file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(nextRoot, Path.GetRelativePath(shipped, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        return nextRoot;
+    }
+
     public App(params string[] commands)
     {
         Console.SetError(TextWriter.Null);
+        Resources.root = nextRoot ?? shipped;
+        nextRoot = null;
         Screen.width = 1366;
         Screen.height = 768;
         Application.platform = RuntimePlatform.LinuxPlayer;
