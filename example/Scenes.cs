@@ -415,10 +415,12 @@ public static class Scenes
         arabic.PlaneToHideInputText = Obj("InputPlane", canvas);
         copy.text = arabic.textToGetData = Label("InputText", canvas);
         controller.text = arabic.textTarget = Label("ArabicText", canvas);
+        controller.text.fontSize = 30;
         controller.fixMyArabic = arabic;
         controller.Size_slider = Add<Slider>(Obj("SizeSlider", canvas));
         controller.Size_slider.minValue = 10;
         controller.Size_slider.maxValue = 60;
+        controller.Size_slider.value = 30;
         controller.Size_slider.onValueChanged.AddListener(v => controller.changeTextSize());
         arabic.SizeChanger = controller.Size_slider.gameObject;
         Btn("Clear", canvas, "Clear", controller.ClearText);

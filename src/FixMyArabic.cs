@@ -186,7 +186,7 @@ public class FixMyArabic : MonoBehaviour
         EhoText(textTarget.text, "Step3");
 
         //text seperated by words and newlines, make a string[] array where \n is a new index
-        string[] linesArr = getArrayWithNewLine(textToGetData);
+        string[] linesArr = getArrayWithNewLine(textTarget);
 
         for (int i = 0; i < linesArr.Length; i++)
         {
@@ -210,8 +210,8 @@ public class FixMyArabic : MonoBehaviour
         Array.Reverse(wordsArr);
         EhoText(wordsArr, "Step2 Reverse words on all string");
         var list = wordsArr.ToList();
-        // Inserts "$$" markers, later split into lines.
-        for (int i = newLineAfterWordsCount; i < list.Count; i = i + newLineAfterWordsCount)
+        // Inserts "$$" markers, later split into lines; each step passes the marker just inserted.
+        for (int i = newLineAfterWordsCount; i < list.Count; i = i + newLineAfterWordsCount + 1)
         {
             list.Insert(i, "$$");
         }
