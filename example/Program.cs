@@ -53,10 +53,12 @@ public class Player
             case "mouse move": Input.mousePosition = new Vector3(num(0), num(1)); break;
             case "mouse up": Input.mousePosition = new Vector3(num(0), num(1)); Input.SetMouseButton(0, false); break;
             default:
-                GameObject target = Find(arg(0));
-                if (target == null) { output.WriteLine("no object " + arg(0)); break; }
-                var rest = System.Text.RegularExpressions.Regex.Match(line, @"^(mouse )?\S+\s+\S+ ?(.*)$").Groups[2].Value;
-                Act(target, command, rest);
+                // click, enter and exit take the rest of the line as the name, as a shape's name has spaces.
+                bool wholeName = command == "click" || command == "enter" || command == "exit";
+                string name = wholeName ? line.Substring(command.Length).Trim() : arg(0);
+                GameObject target = Find(name);
+                if (target == null) { output.WriteLine("no object " + name); break; }
+                Act(target, command, wholeName ? "" : System.Text.RegularExpressions.Regex.Match(line, @"^\S+\s+\S+ ?(.*)$").Groups[1].Value);
                 break;
         }
         PlayerLoop.Frames(frames);

@@ -454,8 +454,8 @@ public class DrawShape : MonoBehaviour
 
     public void DeleteAllShapes()
     {
-        // Deletes newest first through DeleteShape.
-        while (AllShapesList.Count > 0)
+        // Deletes newest first through DeleteShape, which deletes nothing while drawing.
+        while (AllShapesList.Count > 0 && !IsDrawing)
         {
             DeleteShape(AllShapesList.Last());
         }

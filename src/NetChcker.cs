@@ -17,12 +17,15 @@ public static class NetChcker
 
     public static int timerInterval = 3000;
 
+    // The address that CheckNow asks.
+    public static string CheckAddress = "http://google.com";
+
     private static int timer = 0;
     public static bool CheckNow()
     {
         // Blocking request on the calling thread; an empty result means failure or a non-2xx
         // status.
-        HtmlText = GetHtmlFromUri("http://google.com");
+        HtmlText = GetHtmlFromUri(CheckAddress);
         if (HtmlText == "")
         {
             //No connection

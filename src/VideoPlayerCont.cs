@@ -109,7 +109,8 @@ public class VideoPlayerCont : MonoBehaviour
         Debug.Log("Video_Paths Count: " + Video_Paths.Count);
 
 
-        // CurrentVedioID is not reset here, so a shorter new list can leave it out of range.
+        // Each new list starts at its first clip.
+        CurrentVedioID = 0;
         videoIsStarted = false; videoIsPlaying = false;
 
         ChangeVideoClip();
