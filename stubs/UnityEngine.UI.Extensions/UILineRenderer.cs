@@ -13,10 +13,7 @@ namespace UnityEngine.UI.Extensions
     }
 
     /// <summary>A circle filling its RectTransform.</summary>
-    public class UICircle : MaskableGraphic
-    {
-        public float Thickness = 5;
-    }
+    public class UICircle : MaskableGraphic { }
 
     /// <summary>Each frame sets the UILineRenderer on its object to run between its transforms.</summary>
     public class UILineConnector : MonoBehaviour

@@ -182,7 +182,7 @@ namespace UnityEngine
         public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
-    public class Coroutine { internal bool done; }
+    public class Coroutine { }
 
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
@@ -199,8 +199,6 @@ namespace UnityEngine
         internal void ResetLifecycle() { awoken = started = false; destroyed = false; }
 
         public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => PlayerLoop.routines.RemoveAll(r => r.owner == this);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -281,7 +279,6 @@ namespace UnityEngine
     {
         public const float frameTime = 1f / 60f;
         public static float time { get; internal set; }
-        public static float deltaTime => frameTime;
         public static int frameCount { get; internal set; }
     }
 
@@ -292,7 +289,7 @@ namespace UnityEngine
         {
             internal MonoBehaviour owner;
             internal IEnumerator body;
-            internal Coroutine handle = new Coroutine();
+            internal readonly Coroutine handle = new Coroutine();
             internal float resumeAt;
             internal int resumeFrame;
             internal bool atEndOfFrame;
@@ -351,9 +348,9 @@ namespace UnityEngine
         {
             try
             {
-                if (!r.body.MoveNext()) { r.handle.done = true; return false; }
+                if (!r.body.MoveNext()) return false;
             }
-            catch (Exception ex) { Debug.LogException(ex); r.handle.done = true; return false; }
+            catch (Exception ex) { Debug.LogException(ex); return false; }
             object wait = r.body.Current;
             r.atEndOfFrame = wait is WaitForEndOfFrame;
             r.resumeAt = wait is WaitForSeconds w ? Time.time + w.seconds : 0;

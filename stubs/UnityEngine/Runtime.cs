@@ -12,7 +12,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
         public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
     }
@@ -38,8 +37,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
     }
 
     public class AudioClip : Object
@@ -149,14 +147,11 @@ namespace UnityEngine
         public bool isPlaying => startedAt >= 0 && clip != null && Time.time < startedAt + clip.length;
     }
 
-    public enum KeyCode { None, Escape, Return, Space, Backspace }
-
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { None, Escape }
 
     public struct Touch
     {
         public Vector2 position;
-        public TouchPhase phase;
     }
 
     /// <summary>Input of the frame, set by the host before it runs the frame.</summary>
@@ -169,7 +164,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static readonly List<Touch> touches = new List<Touch>();
 
-        public static bool GetMouseButton(int button) => held[button];
         public static bool GetMouseButtonDown(int button) => down[button];
         public static bool GetMouseButtonUp(int button) => up[button];
         public static bool GetKey(KeyCode key) => keys.Contains(key);
