@@ -172,7 +172,6 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        internal new object MemberwiseClone() => base.MemberwiseClone();
     }
 
     public class Behaviour : Component
