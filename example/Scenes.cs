@@ -151,6 +151,9 @@ public static class Scenes
         Add<AspectRatioFitter>(lesson.ImageContainer.gameObject);
         lesson.ImageContainer_FullScreen = Raw("FullImage", lessonCanvas);
         Add<AspectRatioFitter>(lesson.ImageContainer_FullScreen.gameObject);
+        var fullImage = lesson.ImageContainer_FullScreen.gameObject;
+        Add<Button>(lesson.ImageContainer.gameObject).onClick.AddListener(() => fullImage.SetActive(true));
+        Add<Button>(fullImage).onClick.AddListener(() => fullImage.SetActive(false));
 
         lesson.TF_Panel = Obj("TFPanel", lessonCanvas);
         lesson.TrueButton = Btn("True", lesson.TF_Panel, "True");
@@ -211,6 +214,7 @@ public static class Scenes
         lesson.NextParagraphButton = Btn("NextParagraph", lessonCanvas, ">>");
         lesson.PrevParagraphButton = Btn("PrevParagraph", lessonCanvas, "<<");
         lesson.AoutPToggleCom = Tog("AutoPlay", lessonCanvas, false, lesson.SetAutoPlay);
+        Btn("RepeatParagraph", lessonCanvas, "Repeat", lesson.RepeateParagraph);
         lesson.VideoContanir = videoRoot;
 
         // The trace board: the language and letters first, then the board.
@@ -376,6 +380,9 @@ public static class Scenes
         picker.Presets_GO = Obj("Presets", picker.gameObject);
         picker.ColorPicer_BG = Add<Image>(Obj("PickerBackground", picker.gameObject));
         picker.FillColoer_IMG = Add<Image>(Obj("FillColor", picker.gameObject));
+        // The picker's presets: each swatch sets the fill colour.
+        foreach (var (swatch, colour) in new[] { ("PresetRed", Color.red), ("PresetGreen", new Color(0, 1, 0)), ("PresetBlue", new Color(0, 0, 1)) })
+            Btn(swatch, picker.Presets_GO, "", () => picker.FillColoer_IMG.color = colour);
         picker.ToggleEraser = free.EraserToogle;
 
         draw._SizeHandeler = picker.Size_Slider = SizeBar("Size", canvas, 0.5f);
@@ -413,9 +420,9 @@ public static class Scenes
 
         controller.InputField = copy.InputField = Field("Input", canvas);
         arabic.PlaneToHideInputText = Obj("InputPlane", canvas);
-        copy.text = arabic.textToGetData = Label("InputText", canvas);
-        controller.text = arabic.textTarget = Label("ArabicText", canvas);
-        controller.text.fontSize = 30;
+        controller.text = copy.text = arabic.textToGetData = Label("InputText", canvas);
+        arabic.textTarget = Label("ArabicText", canvas);
+        controller.text.fontSize = arabic.textTarget.fontSize = 30;
         controller.fixMyArabic = arabic;
         controller.Size_slider = Add<Slider>(Obj("SizeSlider", canvas));
         controller.Size_slider.minValue = 10;

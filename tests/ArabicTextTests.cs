@@ -57,7 +57,7 @@ public class ArabicTextTests
     public void SizeClearCopyAndTheSampleText()
     {
         var app = Open().Do("type Input hello", "set SizeSlider 42.7");
-        Assert.Equal(42, app.Get<TextController>("TextCanvas").text.fontSize);
+        Assert.Equal(42, app.Get<Text>("InputText").fontSize);
         app.Do("click Copy");
         Assert.Equal("hello", GUIUtility.systemCopyBuffer);
         app.Do("click Clear");

@@ -94,8 +94,9 @@ public class DrawTests
         Assert.Null(app.Find("HSV"));
         app.Do("click ColorLabel");
         Assert.True(app.Shown("HSV") && app.Shown("Sliders") && app.Shown("Presets"));
-        app.Do("click ColorLabel");
+        app.Do("click PresetBlue", "click ColorLabel");
         Assert.Null(app.Find("Presets"));
+        Assert.Equal(new Color(0, 0, 1, 1), Draw(app, "Rectangle", 50, 50).GetComponent<Image>().color);
         app.Do("drag Handle 10 20");
         Assert.Equal(new Vector2(10, 20), ((RectTransform)app.Find("Handle").transform).anchoredPosition);
         Assert.Equal("ToolLine [on]", app.Line("ToolLine"));

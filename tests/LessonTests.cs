@@ -77,6 +77,11 @@ public class LessonTests
         Assert.Equal("Animals at home", app.Text("Header"));
         Assert.Equal("The cat sits on the mat.", app.Text("ParagraphText"));
         Assert.Equal("P_1_1", app.Get<RawImage>("Image").texture.name);
+        Assert.Null(app.Find("FullImage"));
+        app.Do("click Image");
+        Assert.Equal("FullImage [texture P_1_1]", app.Line("FullImage"));
+        app.Do("click FullImage");
+        Assert.Null(app.Find("FullImage"));
         Assert.Equal("1 - 4", app.Text("Step"));
         Assert.False(app.Get<Button>("Prev").interactable);
         app.Do("click Next");
@@ -109,7 +114,10 @@ public class LessonTests
         app.Do("wait 30");
         Assert.Equal("S_1_1", Clip(app, "LessonCanvas"));
         Assert.False(player.EndOfAllSound);
-        app.Do("wait 40", "click Next", "wait 2");
+        app.Do("wait 40", "click RepeatParagraph");
+        Assert.Equal("T", Clip(app, "LessonCanvas"));
+        Assert.Equal("1 - 4", app.Text("Step"));
+        app.Do("wait 100", "click Next", "wait 2");
         Assert.True(player.EndOfAllSound);
         Assert.False(app.Get<AudioSource>("LessonCanvas").isPlaying);
     }
