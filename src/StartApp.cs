@@ -449,8 +449,8 @@ public class StartApp : MonoBehaviour
         Trace("Application in case " + CurrentApplicationCase);
 
         // Single-lesson units go straight back to the units screen, since their lesson list is
-        // never shown.
-        if (LessonsButtons2DimList[CurrentSelectedUnitID - 1].Count <= 1 && canUloadLesson)
+        // never shown; on the units screen no unit is open and there is nothing to go back to.
+        if (CurrentApplicationCase == 2 && LessonsButtons2DimList[CurrentSelectedUnitID - 1].Count <= 1 && canUloadLesson)
         {
             backLessonsBouttonScreen();
             backToMainScreen_unitsScreen();

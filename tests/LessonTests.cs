@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -31,8 +32,13 @@ public class LessonTests
     [Fact]
     public void BackUnitsAndEscapeGoBackAsHandelBackSays()
     {
-        var app = OpenLesson(1);
+        var app = new App("click Lessons");
+        var log = new StringWriter();
+        Console.SetError(log);
         app.Do("key Escape");
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.NotNull(app.Find("Unit(Clone)[3]"));
+        app.Do("click Unit(Clone)", "click Lesson(Clone)[1]", "key Escape");
         Assert.True(app.Shown("LessonCanvas"));
         app.Do("wait 100", "key Escape");
         Assert.False(app.Shown("LessonCanvas"));
