@@ -18,7 +18,9 @@ public class ArabicTextTests
         Assert.Equal(BasmalaShaped, app.Text("ArabicText"));
         Assert.True(app.Shown("InputPlane"));
         Assert.Null(app.Find("SizeSlider"));
-        Assert.Equal(30, app.Get<Text>("ArabicText").fontSize);
+        Assert.Equal(30, app.Get<Text>("InputText").fontSize);
+        app.Do("type Input \u0628\u0650\u0633\u0645\u0650");
+        Assert.Equal("\uFEE2\u0650\uFEB4\uFE91\u0650", app.Text("ArabicText"));
         app.Do("type Input hello");
         Assert.Null(app.Find("ArabicText"));
         Assert.Null(app.Find("InputPlane"));

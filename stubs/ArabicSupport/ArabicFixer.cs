@@ -39,7 +39,8 @@ namespace ArabicSupport
         static bool KeepsOrder(char c) => (c < 128 && char.IsLetterOrDigit(c)) || (c >= '\u0660' && c <= '\u0669');
 
         /// <summary>Shapes each Arabic letter by how its neighbours join, then reverses each line so that it
-        /// reads right to left, keeping runs of Latin letters and digits in their own order.</summary>
+        /// reads right to left, keeping runs of Latin letters and digits in their own order and each letter's
+        /// diacritics after it.</summary>
         public static string Fix(string str, bool showTashkeel, bool useHinduNumbers)
         {
             if (string.IsNullOrEmpty(str)) return str;
@@ -94,6 +95,7 @@ namespace ArabicSupport
             for (int end = s.Length; end > 0;)
             {
                 int start = end - 1;
+                while (start > 0 && IsTashkeel(s[start])) start--;
                 if (KeepsOrder(s[start])) while (start > 0 && KeepsOrder(s[start - 1])) start--;
                 result.Append(s, start, end - start);
                 end = start;
