@@ -191,7 +191,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { Portrait, LandscapeLeft, AutoRotation }
 
     public static class Screen
     {
@@ -201,7 +201,7 @@ namespace UnityEngine
         public static int sleepTimeout = -2;
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
+    public enum RuntimePlatform { OSXPlayer, WindowsPlayer, IPhonePlayer, Android, LinuxPlayer }
 
     public static class Application
     {
@@ -257,7 +257,6 @@ namespace UnityEngine
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) => throw new Exception("AndroidJavaObject is only supported on Android");
-        protected AndroidJavaObject() => throw new Exception("AndroidJavaObject is only supported on Android");
         public T Call<T>(string methodName, params object[] args) => throw new Exception("AndroidJavaObject is only supported on Android");
         public T GetStatic<T>(string fieldName) => throw new Exception("AndroidJavaObject is only supported on Android");
         public void Dispose() { }
@@ -296,7 +295,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
@@ -313,7 +312,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => new Scene { name = active };
 
-        /// <summary>Loads at the end of the frame; Single ends the current scene's objects first.</summary>
+        /// <summary>Loads at the end of the frame, ending the current scene's objects first.</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             if (!builders.ContainsKey(sceneName))
@@ -322,16 +321,14 @@ namespace UnityEngine.SceneManagement
                 return;
             }
             pending = sceneName;
-            pendingMode = mode;
         }
-        static LoadSceneMode pendingMode;
 
         internal static void LoadPending()
         {
             if (pending == null) return;
             string name = pending;
             pending = null;
-            if (pendingMode == LoadSceneMode.Single) PlayerLoop.Clear();
+            PlayerLoop.Clear();
             active = name;
             PlayerLoop.Build(builders[name]);
         }

@@ -77,7 +77,6 @@ namespace UnityEngine.UI
     public struct UILineInfo
     {
         public int startCharIdx;
-        public int height;
     }
 
     /// <summary>Lines of a Text: a new line starts after each line break.</summary>
@@ -246,7 +245,6 @@ namespace UnityEngine.UI
         public OnChangeEvent onValueChanged { get => changed; set => changed = value; }
         [Obsolete("onValueChange has been renamed to onValueChanged")]
         public OnChangeEvent onValueChange { get => changed; set => changed = value; }
-        public bool isFocused { get; private set; }
 
         public string text
         {
@@ -261,12 +259,12 @@ namespace UnityEngine.UI
             }
         }
 
-        public void Select() => isFocused = true;
+        public void Select() { }
     }
 
     public class AspectRatioFitter : UIBehaviour
     {
-        public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
+        public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth }
         public AspectMode aspectMode;
         public float aspectRatio = 1;
     }

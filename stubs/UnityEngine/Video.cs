@@ -4,7 +4,7 @@ using System.Text;
 
 namespace UnityEngine.Video
 {
-    public enum VideoAudioOutputMode { None, AudioSource, Direct, APIOnly }
+    public enum VideoAudioOutputMode { None, AudioSource }
 
     public class VideoClip : Object
     {
@@ -12,7 +12,6 @@ namespace UnityEngine.Video
         public double frameRate { get; private set; }
         public uint width { get; private set; }
         public uint height { get; private set; }
-        public double length => frameRate > 0 ? frameCount / frameRate : 0;
 
         /// <summary>Reads the size and rate from a YUV4MPEG2 header and counts its FRAME records.</summary>
         internal static VideoClip FromY4m(byte[] data)
