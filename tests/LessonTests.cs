@@ -40,7 +40,7 @@ public class LessonTests
         Assert.NotNull(app.Find("Unit(Clone)[3]"));
         app.Do("click Unit(Clone)", "click Lesson(Clone)[1]", "key Escape");
         Assert.True(app.Shown("LessonCanvas"));
-        app.Do("wait 100", "key Escape");
+        app.Do("wait 100", "key Escape", "key Escape");
         Assert.False(app.Shown("LessonCanvas"));
         Assert.NotNull(app.Find("Lesson(Clone)[3]"));
         app.Do("click Back");

@@ -161,12 +161,14 @@ namespace UnityEngine
         static Vector3 lastMouse;
         static float mouseX;
         static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
         public static readonly List<Touch> touches = new List<Touch>();
 
         public static bool GetMouseButtonDown(int button) => down[button];
         public static bool GetMouseButtonUp(int button) => up[button];
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
+        public static bool GetMouseButton(int button) => held[button];
+        /// <summary>True in the first frame of a hold only.</summary>
+        public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !lastKeys.Contains(key);
         public static float GetAxis(string axis) => axis == "Mouse X" ? mouseX : 0;
         public static int touchCount => touches.Count;
         public static Touch GetTouch(int index) => touches[index];
@@ -178,7 +180,7 @@ namespace UnityEngine
             if (!pressed && held[button]) up[button] = true;
             held[button] = pressed;
         }
-        /// <summary>Host: holds a key for the next frame.</summary>
+        /// <summary>Host: holds a key for the next frame; held in the frame before too, it stays down.</summary>
         public static void PressKey(KeyCode key) => keys.Add(key);
 
         internal static void BeginFrame() => mouseX = mousePosition.x - lastMouse.x;
@@ -187,6 +189,8 @@ namespace UnityEngine
             lastMouse = mousePosition;
             Array.Clear(down, 0, 3);
             Array.Clear(up, 0, 3);
+            lastKeys.Clear();
+            lastKeys.UnionWith(keys);
             keys.Clear();
         }
     }
