@@ -251,6 +251,13 @@ public class DrawShape : MonoBehaviour
         SetOnClickPoint();// Need to be here, not with StartNew_Drawing_Shape()
         yield return new WaitForSeconds(0.1f);
         StartNew_Drawing_Shape();
+        // A release during the wait came before drawing began, so the drawing ends here as
+        // Update would end it.
+        if (!Input.GetMouseButton(0) && IsDrawing)
+        {
+            IsDrawing = false;
+            ChangeEndOfDraw();
+        }
     }
 
     void StartNew_Drawing_Shape()

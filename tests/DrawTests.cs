@@ -30,6 +30,8 @@ public class DrawTests
         Assert.Equal(new Vector2(100, 100), ((RectTransform)Draw(app, "Square", 100, 50).transform).sizeDelta);
         Assert.NotNull(Draw(app, "Circle", 100, 50).GetComponent<UICircle>());
         Assert.Equal("Star", Draw(app, "Star", 100, 50).GetComponent<Image>().sprite.name);
+        app.Do("click ToolRectangle", "mouse down 300 300", "mouse up 300 300", "wait 10", "mouse move 400 350", "wait 1");
+        Assert.Equal(new Vector2(0, 0), ((RectTransform)Shape(app, "Rectangle").transform).sizeDelta);
         int count = app.Get<DrawShape>("DrawCanvas").AllShapesList.Count;
         app.Do("exit DrawBoard", "mouse down 300 300", "wait 10", "mouse up 350 350");
         Assert.Equal(count, app.Get<DrawShape>("DrawCanvas").AllShapesList.Count);
