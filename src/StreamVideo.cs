@@ -49,10 +49,12 @@ public class StreamVideo : MonoBehaviour
 
         }
         //=========
-        Video_Port.texture = Video_Player.texture;
         Video_Player.Play();
         Audio_Source.Play();
         videoIsStarted = true;
+        // A clip still preparing after the wait has no texture until it is ready.
+        while (!Video_Player.isPrepared) yield return null;
+        Video_Port.texture = Video_Player.texture;
     }
 
     void Update()

@@ -288,11 +288,13 @@ public class VideoPlayerCont : MonoBehaviour
             break;
 
         }
-        Video_Port.texture = Video_Player.texture;
         videoIsStarted = true;
 
         EnableLoop(IsLoop);
         play();
+        // A clip still preparing after the wait has no texture until it is ready.
+        while (!Video_Player.isPrepared) yield return null;
+        Video_Port.texture = Video_Player.texture;
     }
 
     private void UnloadPlayedVideo()
@@ -310,7 +312,7 @@ public class VideoPlayerCont : MonoBehaviour
     void Update()
     {
 
-        if (hideOnEnd == true && Video_Player.isPlaying == false && videoIsStarted == true)
+        if (hideOnEnd == true && Video_Player.isPlaying == false && videoIsPlaying == true)
         {
             HideVideo();
         }

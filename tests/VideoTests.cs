@@ -26,6 +26,11 @@ public class VideoTests
         app.Do("wait 250");
         Assert.Equal("Intro", SceneManager.GetActiveScene().name);
         Assert.Null(app.Find("Video"));
+        var slow = new App();
+        VideoPlayer.prepareSeconds = 2;
+        slow.Do("click Intro", "wait 150");
+        VideoPlayer.prepareSeconds = 0;
+        Assert.Equal("intro", slow.Get<RawImage>("Video").texture?.name);
     }
 
     [Fact]
@@ -43,15 +48,19 @@ public class VideoTests
         Assert.Equal(video.frame / 30f, app.Get<Slider>("VideoSlider").value, 2);
         app.Do("set VideoSlider 0.2");
         Assert.Equal(6, video.frame);
-        app.Do("click NextVideo", "wait 61");
-        Assert.Equal("V_1_1", app.Get<RawImage>("Screen").texture.name);
+        VideoPlayer.prepareSeconds = 2;
+        app.Do("click NextVideo", "wait 150");
+        VideoPlayer.prepareSeconds = 0;
+        Assert.Equal("V_1_1", app.Get<RawImage>("Screen").texture?.name);
         Assert.False(app.Get<Button>("NextVideo").interactable);
         Assert.True(app.Get<Button>("PrevVideo").interactable);
         app.Do("click Loop", "wait 150");
         Assert.True(video.isPlaying);
         app.Do("click Loop");
         player.hideOnEnd = true;
-        app.Do("wait 130");
+        app.Do("click PauseVideo");
+        Assert.True(app.Shown("Screen"));
+        app.Do("click PlayVideo", "wait 130");
         Assert.Null(app.Find("Screen"));
     }
 

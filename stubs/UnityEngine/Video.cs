@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's video module (UnityEngine.Video): clips read from Y4M files and a
-// player whose frame moves with the engine clock at the clip's rate. Nothing is decoded or drawn.
+// player that prepares a clip in prepareSeconds and whose frame then moves with the engine clock at
+// the clip's rate. Nothing is decoded or drawn.
 using System.Text;
 
 namespace UnityEngine.Video
@@ -51,14 +52,17 @@ namespace UnityEngine.Video
         VideoClip current;
         bool playing, prepared, looping;
         long startFrame;
-        float startTime;
+        float startTime, readyAt;
         Texture target;
 
         public VideoClip clip { get => current; set { Stop(); current = value; prepared = false; } }
         public VideoAudioOutputMode audioOutputMode;
-        public bool isPrepared => prepared;
+        /// <summary>Host: engine seconds that Prepare takes before the clip is ready.</summary>
+        public static float prepareSeconds;
+
+        public bool isPrepared => prepared && Time.time >= readyAt;
         public ulong frameCount => current == null ? 0 : current.frameCount;
-        public Texture texture => prepared ? target : null;
+        public Texture texture => isPrepared ? target : null;
         public bool isLooping { get => looping; set { Rebase(); looping = value; } }
         public bool isPlaying { get { Advance(); return playing; } }
 
@@ -72,8 +76,9 @@ namespace UnityEngine.Video
 
         public void Prepare()
         {
-            if (current == null) return;
+            if (current == null || prepared) return;
             prepared = true;
+            readyAt = Time.time + prepareSeconds;
             target = new Texture { width = (int)current.width, height = (int)current.height, name = current.name };
         }
 
@@ -82,13 +87,13 @@ namespace UnityEngine.Video
             if (current == null) return;
             if (!prepared) Prepare();
             Advance();
-            if (!playing) { playing = true; startTime = Time.time; }
+            if (!playing) { playing = true; startTime = System.Math.Max(Time.time, readyAt); }
         }
 
         public void Pause() { Rebase(); playing = false; }
         public void Stop() { playing = false; startFrame = 0; }
 
-        long Current() => playing ? startFrame + (long)((Time.time - startTime) * current.frameRate + 1e-3) : startFrame;
+        long Current() => playing ? startFrame + (long)(System.Math.Max(0, Time.time - startTime) * current.frameRate + 1e-3) : startFrame;
         void Rebase() { Advance(); startFrame = Current(); startTime = Time.time; }
 
         /// <summary>At the last frame playback stops, or starts again from frame 0 when looping.</summary>
