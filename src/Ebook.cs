@@ -122,7 +122,7 @@ public class Ebook : MonoBehaviour
         Resources.UnloadUnusedAssets();
         UpdateTextPageCounter();
 
-        HideSoundPlayer();
+        tryToLoadSound();
     }
 
     void UpdateTextPageCounter()

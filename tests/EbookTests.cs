@@ -68,6 +68,9 @@ public class EbookTests
         Assert.Equal("s_2", source.clip.name);
         app.Do("click NextPage");
         Assert.Null(app.Find("PlaySound"));
+        string data = App.CopyResources();
+        System.IO.File.Copy(data + "/AppData/ebook0/sounds/s_2.wav", data + "/AppData/ebook0/sounds/s_1.wav");
+        Assert.True(Open().Shown("PlaySound"));
     }
 
     [Fact]
