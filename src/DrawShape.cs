@@ -151,10 +151,10 @@ public class DrawShape : MonoBehaviour
             }
             else
             {
+                SetOnClickPoint();
                 // Each free draw stroke gets one parent; its segments are children, so the stroke
                 // is undone or erased as one.
                 CreateNewFreeDrawParentShape( ShapesNames[DrawModID]);
-                SetOnClickPoint();
                 StartNew_Drawing_Shape(); //We want it draw directly when clicked
 
             }

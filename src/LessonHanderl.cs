@@ -764,7 +764,7 @@ public class LessonHanderl : MonoBehaviour {
         int TotalLength = tempAnswers.Length;
         SecondRowFirstElementID = (TotalLength / 2) + 1;
 		bool IsFirstRowImage = (removeExtraSpaces(tempAnswers [0]) == Xml_is_ImageKeyword);
-		bool IsSecondRowImage = (removeExtraSpaces(tempAnswers [SecondRowFirstElementID]) == Xml_is_ImageKeyword);
+		bool IsSecondRowImage = (removeExtraSpaces(tempAnswers [SecondRowFirstElementID - 1]) == Xml_is_ImageKeyword);
 
 		Trace ("This is: " + RandomIdsForConnectPartes_2D_List [randomParagraphsIIDsList [CurrentParagraphID]] [CurrentSubTextOfParagraphID]);
 		Trace ("Number of parts: " + TotalLength + " ,FirstRawIsImage: " + IsFirstRowImage + " ,SecondRowFirstElementID: " +

@@ -36,8 +36,8 @@ public static class NetChcker
         {
             //Redirecting since the beginning of googles html contains that 
             //phrase and it was not found
-            NetFound = true;
-            NetIsFound();
+            NetFound = false;
+            NetNotFound();
         }
         else
         {

@@ -27,7 +27,7 @@ public class ShowHideBySize : MonoBehaviour {
 
 	public void Show()
 	{
-		        _target.GetComponent<RectTransform>().localScale=new Vector3( 1,1);
+		        _target.GetComponent<RectTransform>().localScale=new Vector3( 1,1,1);
 	}
 
 	public void Hide()

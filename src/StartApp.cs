@@ -504,7 +504,8 @@ public class StartApp : MonoBehaviour
             string path1 = XmlFolder + "/" + unitsFname + "/" + unitPrfexfileNameSound + CurrentSelectedUnitID + "/" + LessonsDataSubFileName + CurrentSelectedLessonID + "/data";
             Debug.Log(path1);
 
-            XDocument _lesson = XDocument.Parse((Resources.Load(path1) as TextAsset).text);
+            LessonXMLAset = Resources.Load(path1) as TextAsset;
+            XDocument _lesson = XDocument.Parse(LessonXMLAset.text);
             Trace("Yes we found the file");
             // The case and screens change only once the file has been parsed; a missing file
             // leaves the current screen and the frame count reset.

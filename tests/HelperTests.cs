@@ -46,7 +46,7 @@ public class HelperTests
                 {
                     var context = listener.GetContext();
                     context.Response.StatusCode = context.Request.Url.AbsolutePath == "/up" ? 200 : 503;
-                    using (var w = new StreamWriter(context.Response.OutputStream)) w.Write("<html>hello</html>");
+                    using (var w = new StreamWriter(context.Response.OutputStream)) w.Write("<html itemtype=\"http://schema.org/WebPage\">hello</html>");
                 }
             }
             catch (Exception) { }
