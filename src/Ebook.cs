@@ -114,11 +114,11 @@ public class Ebook : MonoBehaviour
     {
         // Loads every page sprite just to count them, then unloads them. Until this runs
         // totalPagesCounter is 0, so NextPage does nothing.
-        Sprite[] rows = Resources.LoadAll<Sprite>(AllDataFolderName + "/" + PagesFolderName);
+        Sprite[] allPages = Resources.LoadAll<Sprite>(AllDataFolderName + "/" + PagesFolderName);
 
-        totalPagesCounter = rows.Length;
+        totalPagesCounter = allPages.Length;
 
-        rows = null;
+        allPages = null;
         Resources.UnloadUnusedAssets();
         UpdateTextPageCounter();
 
@@ -184,13 +184,13 @@ public class Ebook : MonoBehaviour
         {
 
 
-            string[] li = new string[1] { PathToSound };
-            string[] lin = new string[1] { "Sound" };
+            string[] SoundPathes = new string[1] { PathToSound };
+            string[] SoundNames = new string[1] { "Sound" };
             _AudioPlayer.ShowGuiBoutton = true;
             _AudioPlayer.TryToHideGui();
             // Queues the narration, then stops it at once, so only the GUI button is shown and
             // playback waits for the user.
-            _AudioPlayer.AddToPlayList(li, lin, true);
+            _AudioPlayer.AddToPlayList(SoundPathes, SoundNames, true);
 
             _AudioPlayer.StartPlayList();
             _AudioPlayer.Stop();

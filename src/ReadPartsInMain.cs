@@ -23,17 +23,17 @@ public class ReadPartsInMain : MonoBehaviour
             else
             {
 
-                Text hhhh;
+                Text labelText;
                 // Without an assigned Text, a child named "Text" is used.
                 if (TextToChange == null)
                 {
-                    hhhh = gameObject.transform.Find("Text").GetComponent<Text>();
+                    labelText = gameObject.transform.Find("Text").GetComponent<Text>();
                 }
                 else
                 {
-                    hhhh = TextToChange;
+                    labelText = TextToChange;
                 }
-                hhhh.text = tempText;
+                labelText.text = tempText;
             }
 
 

@@ -23,9 +23,9 @@ public static class ReadWrtieTextFile
 
         // Throws if the file does not exist; call IsFileFound first.
         StreamReader theReader = new StreamReader(FilePath);
-        string theData3 = theReader.ReadToEnd();
+        string theData = theReader.ReadToEnd();
         theReader.Close();
-        return theData3;
+        return theData;
 
     }
 

@@ -161,9 +161,9 @@ public class StartApp : MonoBehaviour
         XDocument _data = XDocument.Parse((Resources.Load(XmlFolder + "/" + unitsDataFileName) as TextAsset).text);
 
         Trace("Number of Units: " + _data.Root.Elements("Unit").Count());
-        foreach (var owner in _data.Root.Elements("Unit"))
+        foreach (var unit in _data.Root.Elements("Unit"))
         {
-            Trace(owner.Element("U_Name").Value);
+            Trace(unit.Element("U_Name").Value);
         }
 
         Trace("Total Units Count: " + _data.Root.Elements("Unit").Count());
@@ -172,10 +172,10 @@ public class StartApp : MonoBehaviour
         LessonsName2D_List = new List<List<string>>();
 
         var i = 0;
-        foreach (var owner in _data.Root.Elements("Unit"))
+        foreach (var unit in _data.Root.Elements("Unit"))
         {
-            Trace("Unit: " + owner.Element("U_Name").Value);
-            unitsNameArray[i] = owner.Element("U_Name").Value;
+            Trace("Unit: " + unit.Element("U_Name").Value);
+            unitsNameArray[i] = unit.Element("U_Name").Value;
             LessonsName2D_List.Add(new List<string>());
             bool NotAllLessonReadded = true;
             int k = 0;
@@ -185,8 +185,8 @@ public class StartApp : MonoBehaviour
             {
                 try
                 {
-                    Trace(owner.Element("Lesson" + (k + 1)).Value);
-                    LessonsName2D_List[i].Add(owner.Element("Lesson" + (k + 1)).Value);
+                    Trace(unit.Element("Lesson" + (k + 1)).Value);
+                    LessonsName2D_List[i].Add(unit.Element("Lesson" + (k + 1)).Value);
                     k++;
                 }
                 catch (System.Exception)
@@ -316,10 +316,10 @@ public class StartApp : MonoBehaviour
                 TempButtonlesson.transform.localScale = new Vector3(1, 1, 1);
                 int tempIntLesson = j + 1;
 
-                Vector3 tempPos1 = transform.position;
-                tempPos1.y = LessonsBouttonStratY_Position;
+                Vector3 tempLessonPos = transform.position;
+                tempLessonPos.y = LessonsBouttonStratY_Position;
                 LessonsBouttonStratY_Position -= LessonsBouttonHight;
-                TempButtonlesson.transform.position = tempPos1;
+                TempButtonlesson.transform.position = tempLessonPos;
 
                 Button NewLessonButton = TempButtonlesson.GetComponent<Button>();
                 NewLessonButton.GetComponentInChildren<Text>().text = tempIntLesson + ". " + LessonsName2D_List[tempIntUint - 1][tempIntLesson - 1];
@@ -501,10 +501,10 @@ public class StartApp : MonoBehaviour
         try
         {
             // Path form is AppData/xmlN/units/unitU/lessonL/data, with U and L both 1-based.
-            string path1 = XmlFolder + "/" + unitsFname + "/" + unitPrfexfileNameSound + CurrentSelectedUnitID + "/" + LessonsDataSubFileName + CurrentSelectedLessonID + "/data";
-            Debug.Log(path1);
+            string lessonPath = XmlFolder + "/" + unitsFname + "/" + unitPrfexfileNameSound + CurrentSelectedUnitID + "/" + LessonsDataSubFileName + CurrentSelectedLessonID + "/data";
+            Debug.Log(lessonPath);
 
-            LessonXMLAset = Resources.Load(path1) as TextAsset;
+            LessonXMLAset = Resources.Load(lessonPath) as TextAsset;
             XDocument _lesson = XDocument.Parse(LessonXMLAset.text);
             Trace("Yes we found the file");
             // The case and screens change only once the file has been parsed; a missing file

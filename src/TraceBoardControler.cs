@@ -75,8 +75,8 @@ public class TraceBoardControler : MonoBehaviour
             {
                 // Children must be named ItemTrace followed by a number; any other name throws and
                 // stops the loop, leaving later children untouched.
-                int temp_int = int.Parse(child.name.Replace(BoardPerfex_name, ""));
-                child.gameObject.SetActive(temp_int == CurrentLetterID);
+                int childLetterID = int.Parse(child.name.Replace(BoardPerfex_name, ""));
+                child.gameObject.SetActive(childLetterID == CurrentLetterID);
                 CurrentTraceMe = child.gameObject.GetComponent<TraceMe>();
                 // Every child is restarted, hidden ones included, so returning to a letter starts
                 // it fresh.

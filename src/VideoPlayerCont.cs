@@ -78,7 +78,7 @@ public class VideoPlayerCont : MonoBehaviour
     }
 
     //------------------------------------
-    public void FillPlayList(List<string> li)
+    public void FillPlayList(List<string> Pathes_List)
     {
         // Video_Paths is null on the first call; the swallowed exception covers that, and the list
         // is then replaced anyway.
@@ -98,12 +98,12 @@ public class VideoPlayerCont : MonoBehaviour
 
         // Copies the entries so later changes to the caller's list do not affect playback.
         Video_Paths = new List<string>();
-        Debug.Log("li.Count: " + li.Count);
+        Debug.Log("Pathes_List.Count: " + Pathes_List.Count);
 
-        for (int qq = 0; qq < li.Count; qq++)
+        for (int i = 0; i < Pathes_List.Count; i++)
         {
-            Debug.Log("777777777777777777777777777777777777777777777 Add " + li[qq]);
-            Video_Paths.Add(li[qq]);
+            Debug.Log("777777777777777777777777777777777777777777777 Add " + Pathes_List[i]);
+            Video_Paths.Add(Pathes_List[i]);
         }
 
         Debug.Log("Video_Paths Count: " + Video_Paths.Count);
