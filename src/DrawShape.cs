@@ -379,8 +379,8 @@ public class DrawShape : MonoBehaviour
             TemporaryShapeHight = TemporaryShapeWidth;
         } else if (DrawModID == 12)
         {
-            TemporaryShapeWidth = (float) MaskInnerOutOriginalPercentage * (float)TemporaryShapeWidth;
-            TemporaryShapeHight = (float)MaskInnerOutOriginalPercentage * (float)TemporaryShapeHight;
+            TemporaryShapeWidth = MaskInnerOutOriginalPercentage * TemporaryShapeWidth;
+            TemporaryShapeHight = MaskInnerOutOriginalPercentage * TemporaryShapeHight;
             // The mask stays clear until it reaches its 2000 px outer size both ways, i.e. a drag
             // of 50 px each way.
             if ((TemporaryShapeWidth < MaskOutterSize) || (TemporaryShapeHight < MaskOutterSize))

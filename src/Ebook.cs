@@ -256,13 +256,13 @@ public class Ebook : MonoBehaviour
         yield return new WaitForSeconds(2);
 
 
-        if (GotoTextField.text.ToString().Length > 0)
+        if (GotoTextField.text.Length > 0)
         {
             UnityEngine.Debug.Log("Value Changed");
 
             try
             {
-                int PageID = int.Parse(GotoTextField.text.ToString());
+                int PageID = int.Parse(GotoTextField.text);
                 OpenPage(PageID);
             }
             catch (System.Exception)

@@ -73,13 +73,13 @@ public class FixMyArabic : MonoBehaviour
 	}
 	public void FixMe()
 	{
-		iS_Arabic = isArabicText.Check(textToGetData.text.ToString());
-		if (isArabicText.Check(textToGetData.text.ToString()))
+		iS_Arabic = isArabicText.Check(textToGetData.text);
+		if (isArabicText.Check(textToGetData.text))
 		{
 			textTarget.gameObject.SetActive(true);
 			// Raw text is kept so orientation or size changes refix from the source, not from
 			// shaped output.
-			CachedTextForOrintaion = textToGetData.text.ToString();
+			CachedTextForOrintaion = textToGetData.text;
 			if (fixNewLine == false)
 			{
 				textTarget.text = ArabicSupport.ArabicFixer.Fix(textToGetData.text, ShowTashkeel, UseHinduNumbers);
@@ -175,7 +175,7 @@ public class FixMyArabic : MonoBehaviour
     /// </summary>
     IEnumerator FixText()
     {
-        string[] wordsArr = ArabicSupport.ArabicFixer.Fix(textToGetData.text.ToString(), ShowTashkeel, UseHinduNumbers).Split(' ');
+        string[] wordsArr = ArabicSupport.ArabicFixer.Fix(textToGetData.text, ShowTashkeel, UseHinduNumbers).Split(' ');
         EhoText(wordsArr, "Step1");
 
         // Word order is reversed across the whole string, then again inside each measured line, so
@@ -204,7 +204,7 @@ public class FixMyArabic : MonoBehaviour
 
     IEnumerator FixTextManualNewLine()
     {
-        string[] wordsArr = ArabicSupport.ArabicFixer.Fix(textToGetData.text.ToString(), ShowTashkeel, UseHinduNumbers).Split(' ');
+        string[] wordsArr = ArabicSupport.ArabicFixer.Fix(textToGetData.text, ShowTashkeel, UseHinduNumbers).Split(' ');
         EhoText(wordsArr, "Step1 Fix Arabic Char");
 
         Array.Reverse(wordsArr);
@@ -254,8 +254,7 @@ public class FixMyArabic : MonoBehaviour
 
     string ArrayToString(string[] arr, string joinChar)
     {
-        string results = string.Join(joinChar, arr);
-        return results;
+        return string.Join(joinChar, arr);
     }
 
     void EhoText(string[] strArr, string Lable)

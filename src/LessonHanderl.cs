@@ -326,10 +326,8 @@ public class LessonHanderl : MonoBehaviour {
 
     }
     void readLessonXmlFile() {
-        int NumberOfUnits = LessonXml.Root.Elements("Paragraph").Count();
-        Trace("Number of Units: " + NumberOfUnits);
-        int NumberOfUnitsCount = LessonXml.Root.Elements("Paragraph").Count();
-        Trace("Total Paragraph Count: " + NumberOfUnitsCount);
+        Trace("Number of Units: " + LessonXml.Root.Elements("Paragraph").Count());
+        Trace("Total Paragraph Count: " + LessonXml.Root.Elements("Paragraph").Count());
 
         CountOfParagraphes = LessonXml.Root.Elements("Paragraph").Count();
         
@@ -396,9 +394,9 @@ public class LessonHanderl : MonoBehaviour {
                     string tempTextAns = removeExtraSpaces(Parag.Element("Ans" + (NumerOfPragraphpart + 1)).Value);
                     AnswersTextForParagraphes_2D_List[NumberOfParagparagraph].Add(tempTextAns);
 
-                    int NumberOFChosses = tempTextAns.ToString().Split(new[] { Xml_Seperator }, StringSplitOptions.None).Length;
+                    int NumberOFChosses = tempTextAns.Split(new[] { Xml_Seperator }, StringSplitOptions.None).Length;
                     if (tempTextAns.Contains(Xml_Seperator_Add_Write_Ans_MCQ)) {
-                        NumberOFChosses += tempTextAns.ToString().Split(new[] { Xml_Seperator_Add_Write_Ans_MCQ }, StringSplitOptions.None).Length;
+                        NumberOFChosses += tempTextAns.Split(new[] { Xml_Seperator_Add_Write_Ans_MCQ }, StringSplitOptions.None).Length;
                         NumberOFChosses--;
                     }
 
@@ -770,7 +768,7 @@ public class LessonHanderl : MonoBehaviour {
 		Trace ("Number of parts: " + TotalLength + " ,FirstRawIsImage: " + IsFirstRowImage + " ,SecondRowFirstElementID: " +
 			SecondRowFirstElementID + " ,SecondRawIsImage: " + IsSecondRowImage );
 
-		string[] RnadomizArray = RandomIdsForConnectPartes_2D_List [randomParagraphsIIDsList [CurrentParagraphID]] [CurrentSubTextOfParagraphID].ToString ().Split (new[] { Xml_Seperator }, StringSplitOptions.None);
+		string[] RnadomizArray = RandomIdsForConnectPartes_2D_List [randomParagraphsIIDsList [CurrentParagraphID]] [CurrentSubTextOfParagraphID].Split (new[] { Xml_Seperator }, StringSplitOptions.None);
         
         GenerateConnectTexter(IsFirstRowImage, IsSecondRowImage, SecondRowFirstElementID, tempAnswers, RnadomizArray);
         AddConnectText(!IsFirstRowImage, !IsSecondRowImage, SecondRowFirstElementID , tempAnswers, RnadomizArray);
@@ -858,7 +856,7 @@ public class LessonHanderl : MonoBehaviour {
         }
 
         Trace("You Clicked Connect Button With ID: " + OrginalClickID);
-        string[] RnadomizArray = RandomIdsForConnectPartes_2D_List[randomParagraphsIIDsList[CurrentParagraphID]][CurrentSubTextOfParagraphID].ToString().Split(new[] { Xml_Seperator }, StringSplitOptions.None);
+        string[] RnadomizArray = RandomIdsForConnectPartes_2D_List[randomParagraphsIIDsList[CurrentParagraphID]][CurrentSubTextOfParagraphID].Split(new[] { Xml_Seperator }, StringSplitOptions.None);
         int Middle = RnadomizArray.Length / 2;
         int ID;
 
@@ -926,8 +924,8 @@ public class LessonHanderl : MonoBehaviour {
         int LID = (ComplteConnectCleckidIDOrigianlID.Count / 2) - 1;
         ConnectionLineContainer[LID].gameObject.SetActive(true);
         UILineConnector connection = ConnectionLineContainer[LID].gameObject.GetComponent<UILineConnector>();
-        connection.transforms[0] = ConnectRawImageArray[Object1_ID].GetComponent(typeof(RectTransform)) as RectTransform;
-        connection.transforms[1] = ConnectRawImageArray[Object2_ID].GetComponent(typeof(RectTransform)) as RectTransform;
+        connection.transforms[0] = ConnectRawImageArray[Object1_ID].GetComponent<RectTransform>();
+        connection.transforms[1] = ConnectRawImageArray[Object2_ID].GetComponent<RectTransform>();
     }
     void HideAllConnectOutLine()
     {
@@ -973,7 +971,7 @@ public class LessonHanderl : MonoBehaviour {
             right_AnswersCaseImageObject.gameObject.SetActive(false);
             wrog_AnswersCaseImageObject.gameObject.SetActive(true);
         }
-        AudioClip tempClip = (AudioClip)Resources.Load("audio/rightAns.mp3", typeof(AudioClip));
+        AudioClip tempClip;
         if (RightAnswer)
         {
             tempClip = (AudioClip)Resources.Load("audio/rightAns", typeof(AudioClip));
@@ -1010,7 +1008,7 @@ public class LessonHanderl : MonoBehaviour {
     }
     bool Get_Radomized_Right_Answer_ID(int bttnID) {
 
-        if (int.Parse(RandomIdsForMCQChoswes_2D_List[randomParagraphsIIDsList[CurrentParagraphID]][CurrentSubTextOfParagraphID].ToString().Split(new[] { Xml_Seperator }, StringSplitOptions.None)[bttnID]) < countOFRightAnsForMCQ) {
+        if (int.Parse(RandomIdsForMCQChoswes_2D_List[randomParagraphsIIDsList[CurrentParagraphID]][CurrentSubTextOfParagraphID].Split(new[] { Xml_Seperator }, StringSplitOptions.None)[bttnID]) < countOFRightAnsForMCQ) {
             return true;
         }
         else {
@@ -1020,7 +1018,7 @@ public class LessonHanderl : MonoBehaviour {
     }
     void SetMCQText() {
         string[] AllAnswers = GetCurrentAnswersArray();
-        string[] AllRandoons = RandomIdsForMCQChoswes_2D_List[randomParagraphsIIDsList[CurrentParagraphID]][CurrentSubTextOfParagraphID].ToString().Split(new[] { Xml_Seperator }, StringSplitOptions.None);
+        string[] AllRandoons = RandomIdsForMCQChoswes_2D_List[randomParagraphsIIDsList[CurrentParagraphID]][CurrentSubTextOfParagraphID].Split(new[] { Xml_Seperator }, StringSplitOptions.None);
 
 
         if (IsImageMCQQestion()) {
@@ -1052,8 +1050,9 @@ public class LessonHanderl : MonoBehaviour {
     }
     void Show_COM_Icon() {
         Trace("We show ....COM ICON");
-        CompleteAnsPanel.gameObject.gameObject.SetActive(true);
-        string[] ansArray = GetCurrentAnswersArray();
+        CompleteAnsPanel.gameObject.SetActive(true);
+        // Counts the fields of the current answer into isMoreThanOneComplteFeild.
+        GetCurrentAnswersArray();
         CompleteInputTextField2.gameObject.SetActive(isMoreThanOneComplteFeild >= 2);
         CompleteInputTextField3.gameObject.SetActive(isMoreThanOneComplteFeild >= 3);
         CompleteInputTextField4.gameObject.SetActive(isMoreThanOneComplteFeild >= 4);
@@ -1063,20 +1062,20 @@ public class LessonHanderl : MonoBehaviour {
         ShowRightAnsInComplteCase();
     }
     void ClickOnCheckMyAnswer() {
-        string StudendAnswer1 = CompleteInputTextField.text.ToString();
+        string StudendAnswer1 = CompleteInputTextField.text;
         string StudendAnswer2 = "";
         string StudendAnswer3 = "";
         string StudendAnswer4 = "";
         if (isMoreThanOneComplteFeild >= 2){
-            StudendAnswer2 = CompleteInputTextField2.text.ToString();
+            StudendAnswer2 = CompleteInputTextField2.text;
         }
         if (isMoreThanOneComplteFeild >= 3)
         {
-            StudendAnswer3 = CompleteInputTextField3.text.ToString();
+            StudendAnswer3 = CompleteInputTextField3.text;
         }
         if (isMoreThanOneComplteFeild >= 4)
         {
-            StudendAnswer4 = CompleteInputTextField4.text.ToString();
+            StudendAnswer4 = CompleteInputTextField4.text;
         }
         string[] CurrentAnsArr = GetCurrentAnswersArray();
 
@@ -1244,15 +1243,15 @@ public class LessonHanderl : MonoBehaviour {
         for (int i = 0; i < ConnectionLineContainer.Count; i++) {
             ConnectionLineContainer[i].gameObject.SetActive(false);
             UILineConnector connection = ConnectionLineContainer[i].gameObject.GetComponent<UILineConnector>();
-            connection.transforms[0] = DummyPoint0.gameObject.GetComponent(typeof(RectTransform)) as RectTransform;
-            connection.transforms[1] = DummyPoint1.gameObject.GetComponent(typeof(RectTransform)) as RectTransform;
+            connection.transforms[0] = DummyPoint0.gameObject.GetComponent<RectTransform>();
+            connection.transforms[1] = DummyPoint1.gameObject.GetComponent<RectTransform>();
         }
 
     }
 
     void HideOrShowOutLine(GameObject GObj, bool Hide) {
         if (Hide) {
-            GObj.GetComponent<Outline>().effectDistance = new Vector2(0, 0); ;
+            GObj.GetComponent<Outline>().effectDistance = new Vector2(0, 0);
         }
         else {
             GObj.GetComponent<Outline>().effectDistance = new Vector2(6, -6);
@@ -1275,7 +1274,7 @@ public class LessonHanderl : MonoBehaviour {
         HeaderTextObject.gameObject.SetActive(true);
         HeaderTextObject.text = "";
         if (tempTxt.Replace(" ", "") != Null_text_Xml_KeyWord) {
-            HeaderTextObject.text = Regex.Unescape(tempTxt); ;
+            HeaderTextObject.text = Regex.Unescape(tempTxt);
             if (CurrentSubTextOfParagraphID == 0) {
                 UIAnimation.FadeIn(HeaderTextObject.gameObject);
             }

@@ -45,11 +45,11 @@ public class NetworkInfo
         System.Net.NetworkInformation.NetworkInterface[] nics = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces();
         // One slot per interface, in enumeration order; an interface with no hardware address
         // yields an empty string.
-        string[] address =new string[nics.Length];;
+        string[] address =new string[nics.Length];
         int t = 0;
         foreach (System.Net.NetworkInformation.NetworkInterface adapter in nics)
         {
-            System.Net.NetworkInformation.IPInterfaceProperties properties = adapter.GetIPProperties(); //  
+            adapter.GetIPProperties();
             address[t] = (adapter.GetPhysicalAddress().ToString());
             t++;
         }

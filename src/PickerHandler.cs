@@ -69,7 +69,7 @@ public class PickerHandler : MonoBehaviour
             FreeDraw.Drawable.Pen_Colour.a = 0;
         }
         // Width is slider size minus one, e.g. 5 gives 4 and 0 gives -1.
-        FreeDraw.Drawable.Pen_Width = (int)Size_Slider.CurrentSize -1;
+        FreeDraw.Drawable.Pen_Width = Size_Slider.CurrentSize -1;
         FreeDraw.Drawable.drawable.SetPenBrush();
     }
 

@@ -13,7 +13,7 @@ public class ReadPartsInMain : MonoBehaviour
         {
             // Any missing resource or null text lands in the empty catch, leaving the object as it
             // was.
-            string tempText = ((Resources.Load("AppData/" + textFilename) as TextAsset)).ToString();
+            string tempText = (Resources.Load("AppData/" + textFilename) as TextAsset).ToString();
             // A file holding "false" in any case hides this part of the menu instead of labelling
             // it.
             if (tempText.ToLower() == "false")

@@ -110,7 +110,7 @@ public class SoundPlayer : MonoBehaviour
         }
         else
         {
-            TraceTXT.text = TraceTXT.text.ToString() + "\n" + txt;
+            TraceTXT.text = TraceTXT.text + "\n" + txt;
         }
     }
 }

@@ -256,7 +256,7 @@ public class StartApp : MonoBehaviour
             Trace("----------------UNIT " + (i + 1) + " ---->" + unitsNameArray[i] + " -----> Contain " + LessonsName2D_List[i].Count() + " Lesson");
             
             //==========================   For Unit Boutons ================================
-            Button TempButtonUnit = Instantiate(UnitButtonPrefab) as Button;
+            Button TempButtonUnit = Instantiate(UnitButtonPrefab);
 
             
             // Units after the first WrapUnitsBottonAfter, eight by default, go to the second
@@ -299,7 +299,7 @@ public class StartApp : MonoBehaviour
             for (int j = 0; j < LessonsName2D_List[i].Count(); j++)
             {
                 Trace("Lesson " + (j + 1) + " " + LessonsName2D_List[i][j]);
-                Button TempButtonlesson = Instantiate(LessonButtonPrefab) as Button;
+                Button TempButtonlesson = Instantiate(LessonButtonPrefab);
 
                
                 // The lesson wrap counts per unit, but the Y position below keeps falling across
@@ -571,7 +571,7 @@ public class StartApp : MonoBehaviour
         }
         else
         {
-            TraceTXT.text = TraceTXT.text.ToString() + "\n" + txt;
+            TraceTXT.text = TraceTXT.text + "\n" + txt;
         }
 
     }

@@ -35,6 +35,6 @@ public class TextController : MonoBehaviour
     public void CopyToClipBoard()
     {
         // Copies what was typed in the input field, not the displayed label.
-        ClipboardExtension.CopyToClipboard(InputField.text.ToString());
+        ClipboardExtension.CopyToClipboard(InputField.text);
     }
 }

@@ -30,10 +30,10 @@ public class TraceBoardSetLang : MonoBehaviour
         /////----Read Language
         try
         {
-            string langTxt = ((Resources.Load("AppData/" + readPartsInMain.textFilename) as TextAsset)).ToString();
+            string langTxt = (Resources.Load("AppData/" + readPartsInMain.textFilename) as TextAsset).ToString();
             if(langTxt.ToLower() != "false")
             {
-                // Text that isCheck finds to be Arabic picks Arabic; anything else counts as
+                // Text that isArabicText.Check finds to be Arabic picks Arabic; anything else counts as
                 // English.
                 if (isArabicText.Check(langTxt))
                 {
@@ -53,7 +53,7 @@ public class TraceBoardSetLang : MonoBehaviour
         ///////----Read isAlpha
         try
         {
-            string tempText = ((Resources.Load("AppData/" + textFilename) as TextAsset)).ToString();
+            string tempText = (Resources.Load("AppData/" + textFilename) as TextAsset).ToString();
             // Any value other than "false" means letters; "fr" also counts as letters.
             is_Alpha = tempText.ToLower() != "false";
             
