@@ -15,7 +15,7 @@ public static class NetChcker
     private static int defoultTimerInterval = 3000;
     private static int MiniTimerInterval = 300;
 
-    public static int timerInterval = 3000;
+    public static int timerInterval = defoultTimerInterval;
 
     // The address that CheckNow asks.
     public static string CheckAddress = "http://google.com";
