@@ -32,7 +32,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void NetCheckerIsOnlineOnA2xxAndChecksEveryIntervalOfCalls()
+    public void NetCheckerIsOnlineOnAMarkedPageAndChecksEveryIntervalOfCalls()
     {
         var listener = new HttpListener();
         int port = new System.Random().Next(20000, 60000);
